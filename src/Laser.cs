@@ -55,7 +55,7 @@ public class Laser : MonoBehaviour
                 if (Physics.Linecast(points[0], points[1], out hit, 1024))
                     if (hit.collider.CompareTag(Tag.PLAYER))
                     {
-                        hit.collider.SendMessage("Kill");
+                        hit.collider.SendMessage("KillP");
                         // After a kill the beam stays on one more second, then the cycle ends
                         // early.
                         yield return new WaitForSeconds(1);

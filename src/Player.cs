@@ -296,7 +296,7 @@ public class Player : MonoBehaviour, ITargetable
         }
     }
 
-    private void Shoot()
+    private void Fire()
     {
         GameObject plasma = (GameObject)Instantiate(Resources.Load("PlasmaRay"), transform.position + GetComponent<Rigidbody>().velocity.normalized * 2, Quaternion.identity);
         plasma.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;

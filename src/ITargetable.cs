@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Something the camera can follow.
+public interface ITargetable
+{
+	Vector3 GetTarget();
+}
