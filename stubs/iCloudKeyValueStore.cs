@@ -6,11 +6,9 @@ public static class iCloudKeyValueStore
 	// Host API, not the plugin's: the store itself
 	public static readonly Dictionary<string, int> Values = new();
 
-	public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out int v) ? v : defaultValue;
+	public static int GetInt(string key) => Values.TryGetValue(key, out int v) ? v : 0;
 
 	public static void SetInt(string key, int value) => Values[key] = value;
-
-	public static bool HasKey(string key) => Values.ContainsKey(key);
 
 	public static void DeleteAll() => Values.Clear();
 }

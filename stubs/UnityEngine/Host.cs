@@ -143,14 +143,8 @@ namespace UnityEngine
                 if (!b.destroyed && b.gameObject.activeInHierarchy) b.RunCoroutines();
             }
             Each("LateUpdate");
-            foreach (Object o in pendingDestroy.ToList())
-            {
-                if (o.destroyAt <= Time.time)
-                {
-                    pendingDestroy.Remove(o);
-                    DestroyNow(o);
-                }
-            }
+            foreach (Object o in pendingDestroy.ToList()) DestroyNow(o);
+            pendingDestroy.Clear();
             if (pendingLevel != null)
             {
                 string level = pendingLevel;

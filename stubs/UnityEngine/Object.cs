@@ -23,7 +23,6 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
         internal bool destroyed;
-        internal float destroyAt = -1;
 
         internal static bool IsAlive(Object o) { return (object)o != null && !o.destroyed; }
 
@@ -33,36 +32,24 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return IsAlive(o); }
         public override bool Equals(object o) { return this == o as Object; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject go = original as GameObject ?? ((Component)original).gameObject;
+            GameObject go = (GameObject)original;
             GameObject copy = go.Clone(null);
             copy.name = go.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.Awaken();
-            return original is GameObject ? copy : copy.GetComponent(original.GetType());
+            return copy;
         }
 
-        public static Object Instantiate(Object original)
+        // As in Unity, the object goes at the end of the frame, not at once.
+        public static void Destroy(Object obj)
         {
-            Transform t = (original as GameObject ?? ((Component)original).gameObject).transform;
-            return Instantiate(original, t.position, t.rotation);
-        }
-
-        // As in Unity, the object goes at the end of the frame (or after t seconds), not at once.
-        public static void Destroy(Object obj, float t = 0)
-        {
-            if (IsAlive(obj))
-            {
-                obj.destroyAt = Time.time + t;
-                Host.pendingDestroy.Add(obj);
-            }
+            if (IsAlive(obj)) Host.pendingDestroy.Add(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -82,7 +69,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)
@@ -163,8 +149,6 @@ namespace UnityEngine
             Message(methodName, value, options, false);
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -264,12 +248,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
 
         internal virtual Component CloneTo(GameObject owner)
         {

@@ -57,8 +57,6 @@ namespace UnityEngine
             set { localPosition = parentT == null ? value : Divide(Quaternion.Inverse(parentT.rotation) * (value - parentT.position), parentT.lossyScale); }
         }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
