@@ -20,11 +20,23 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady(string placementId) => Ready;
 
+		// The video answers when it ends: here, on the next frame.
 		public static void Show(string placementId, ShowOptions options)
 		{
 			Shown.Add(placementId);
 			Debug.Log("Advertisement " + placementId + ": " + Result);
-			options.resultCallback(Result);
+			new GameObject("Advertisement").AddComponent<Video>().options = options;
+		}
+
+		class Video : MonoBehaviour
+		{
+			public ShowOptions options;
+
+			void Update()
+			{
+				options.resultCallback(Result);
+				Destroy(gameObject);
+			}
 		}
 	}
 }

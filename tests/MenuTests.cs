@@ -161,10 +161,11 @@ public class MenuTests : SceneTest
 	{
 		Popup().ShowRewardedAd();
 		GameObject popup = F("CreditsPopup");
+		Host.RunFrames(1);
 		Assert.Equal("rewardedVideo", Assert.Single(Advertisement.Shown));
 		Assert.Equal(5, GameData.GetCredits());
 		Assert.True(Collapsed());
-		Assert.Equal(new[] { "Add_finished", "Add_started" }, Answers.Events.Select(e => e.Name).OrderBy(n => n));
+		Assert.Equal(new[] { "Add_started", "Add_finished" }, Answers.Events.Select(e => e.Name));
 		Host.RunFrames(60);
 		Assert.True(popup.activeSelf);
 		Host.RunFrames(1);
