@@ -32,7 +32,7 @@ public class WorldTests : SceneTest
 		rotating.rotationPerSecond = 45;
 		Host.RunSeconds(0.5f);
 		// A quarter of 90 degrees clockwise around the centre.
-		Near(new Vector3(40 * Mathf.Sin(Mathf.PI / 8), -40 + 40 * Mathf.Cos(Mathf.PI / 8), 0), p1.position);
+		Near(new Vector3(40 * (float)System.Math.Sin(System.Math.PI / 8), -40 + 40 * (float)System.Math.Cos(System.Math.PI / 8), 0), p1.position);
 
 		// Into Planet2: the player on it is thrown off (Catacroquer) and hit.
 		Host.RunSeconds(0.5f);
