@@ -3,18 +3,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok }
-
 	public static class Analytics
 	{
 		// Host API, not Unity's: every custom event in order
 		public static readonly List<(string Name, IDictionary<string, object> Data)> Events = new();
 
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			Events.Add((customEventName, eventData));
 			Debug.Log("Analytics " + StandIns.Format(customEventName, eventData));
-			return AnalyticsResult.Ok;
 		}
 	}
 }

@@ -47,7 +47,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Transform transform;
-        public Vector3 point;
         public float distance;
     }
 
@@ -105,7 +104,7 @@ namespace UnityEngine
                 if ((layerMask & 1 << c.gameObject.layer) == 0 || m.sqrMagnitude < r * r || q < 0) continue;
                 float t = -b - Mathf.Sqrt(q);
                 if (t < 0 || t > maxDistance || found && t >= hit.distance) continue;
-                hit = new RaycastHit { collider = c, transform = c.transform, point = origin + d * t, distance = t };
+                hit = new RaycastHit { collider = c, transform = c.transform, distance = t };
                 found = true;
             }
             return found;

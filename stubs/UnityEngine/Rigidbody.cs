@@ -1,4 +1,4 @@
-// Plain stand-in for Unity's physics bodies and joints (not Unity's code).
+// Plain stand-in for Unity's physics bodies and joints (not Unity's code); every body has mass 1.
 namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -6,14 +6,12 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public float mass = 1;
         public bool isKinematic;
         // Gathered until the next step: acc is scaled by dt there, dv is not.
         internal Vector3 acc, dv;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.Force || mode == ForceMode.Impulse) force /= mass;
             if (mode <= ForceMode.Acceleration) acc += force;
             else dv += force;
         }
