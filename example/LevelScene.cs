@@ -62,7 +62,9 @@ public static class LevelScene
 		return player.AddComponent<Player>();
 	}
 
-	// Sound, camera, HUD, touch input, level specifics, two planets and the player on the first.
+	// Sound, camera with its flash, HUD with the pause button and the hidden level-complete panel,
+	// touch and swipe input, the plasma ray prefab, level specifics, two planets and the player on
+	// the first.
 	public static Player Build(Sound.SoundEnvironment environment)
 	{
 		AddSound();
@@ -70,8 +72,17 @@ public static class LevelScene
 		GameObject camera = Add("Main Camera", "MainCamera", typeof(Camera), typeof(tk2dCamera));
 		camera.transform.parent = cameraParent.transform;
 		camera.transform.localPosition = new Vector3(0, 0, -10);
+		GameObject flash = Add("Flash", "Untagged", typeof(SpriteRenderer));
+		flash.GetComponent<SpriteRenderer>().enabled = false;
+		flash.transform.parent = cameraParent.transform;
 		Add("GameStatus", "GameStatus", typeof(PlayerHud));
+		Add("PauseButton", "Untagged");
+		GameObject panel = Add("LevelCompletePanel", "Untagged");
+		panel.transform.parent = Add("LevelCompleteParent", "Untagged").transform;
+		panel.SetActive(false);
 		Add("TouchEventManager", "Untagged", typeof(TouchEventManager));
+		Add("SwipeController", "Untagged", typeof(SwipeController));
+		Resources.Register("PlasmaRay", Add("PlasmaRay", "Untagged", typeof(Rigidbody)));
 		Add("LevelSpecifics", "Untagged", typeof(LevelSpecifics)).GetComponent<LevelSpecifics>().environment = environment;
 		AddPlanet("Planet1", Vector3.zero, 20, false);
 		AddPlanet("Planet2", new Vector3(40, 0, 0), 16, false);

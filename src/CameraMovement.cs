@@ -54,9 +54,10 @@ public class CameraMovement : MonoBehaviour
 		rotate = isInMasive && mode == Mode.ROTATE;
 	}
 
+	// At once: a pinch adds its change to the current zoom each frame.
 	public void SetTargetZoom(float zoom)
 	{
-		SetTargetZoom(zoom, true);
+		SetTargetZoom(zoom, false);
 	}
 
 	public void SetTargetZoom(float zoom, bool smooth)
@@ -68,17 +69,17 @@ public class CameraMovement : MonoBehaviour
 
 	public void ZoomIn()
 	{
-		SetTargetZoom(targetZoom + zoomStep);
+		SetTargetZoom(targetZoom + zoomStep, true);
 	}
 
 	public void ZoomOut()
 	{
-		SetTargetZoom(targetZoom - zoomStep);
+		SetTargetZoom(targetZoom - zoomStep, true);
 	}
 
 	public void DetailZoom()
 	{
-		SetTargetZoom(detailZoom);
+		SetTargetZoom(detailZoom, true);
 	}
 
 	public void MoveCamera(Vector3 direction)

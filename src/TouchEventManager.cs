@@ -140,12 +140,6 @@ public class TouchEventManager : MonoBehaviour
 			Utils.CameraMScript.MoveCamera(Vector3.left);
 		}
 		
-		if(Input.GetKeyDown(KeyCode.LeftArrow))
-		{
-			Debug.Log("Move");
-			Utils.CameraMScript.MoveCamera(Vector3.left);
-		}
-		
 		if(Input.GetKeyDown(KeyCode.Plus) || Input.GetKeyDown(KeyCode.KeypadPlus) || Input.GetKeyDown(KeyCode.Q))
 		{
 			Debug.Log("ZoomIn");

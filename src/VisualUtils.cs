@@ -20,9 +20,10 @@ public static class VisualUtils
 			go.SetActive(false);
 	}
 
+	// Frames and time both since the game started.
 	public static float GetAverageFps()
 	{
-		return Time.timeSinceLevelLoad > 0 ? Time.frameCount / Time.timeSinceLevelLoad : 0;
+		return Time.time > 0 ? Time.frameCount / Time.time : 0;
 	}
 
 	// Blinks the renderer for a second, then destroys the object.

@@ -20,12 +20,15 @@ public class ControlTests : SceneTest
 		Host.RunFrames(1);
 	}
 
-	// Spreads two moving fingers apart by px (negative pinches in), then lets the zoom ease.
-	static void Pinch(float px)
+	// Spreads two moving fingers apart by px (negative pinches in) over the frames.
+	static void Pinch(float px, int frames = 1)
 	{
-		Input.SetTouches(new Touch(new Vector2(400, 0), TouchPhase.Moved, new Vector2(-px / 2, 0)),
-			new Touch(new Vector2(600, 0), TouchPhase.Moved, new Vector2(px / 2, 0)));
-		Host.RunSeconds(3);
+		for (int i = 0; i < frames; i++)
+		{
+			Input.SetTouches(new Touch(new Vector2(400, 0), TouchPhase.Moved, new Vector2(-px / frames / 2, 0)),
+				new Touch(new Vector2(600, 0), TouchPhase.Moved, new Vector2(px / frames / 2, 0)));
+			Host.RunFrames(1);
+		}
 	}
 
 	// One finger down, held (Moved) for the seconds, lifted 200 px to the right.
@@ -52,10 +55,12 @@ public class ControlTests : SceneTest
 		Pinch(30);
 		Assert.Equal(1f, Zoom);
 
-		Host.RunSeconds(3);
+		Host.RunSeconds(6);
 		Near(Vector3.zero, cam.position);
 		Pinch(30);
 		Assert.Equal(1.2f, Zoom, 2);
+		Pinch(30, 3);
+		Assert.Equal(1.4f, Zoom, 2);
 		Pinch(150);
 		Assert.Equal(1.5f, Zoom, 2);
 		Screen.dpi = 440;
@@ -68,9 +73,7 @@ public class ControlTests : SceneTest
 	{
 		LevelScene.Build(Sound.SoundEnvironment.LEVEL);
 		Transform cam = GameObject.Find("CameraParent").transform;
-		SpriteRenderer flash = LevelScene.Add("Flash", "Untagged", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-		flash.transform.parent = cam;
-		flash.enabled = false;
+		SpriteRenderer flash = GameObject.Find("Flash").GetComponent<SpriteRenderer>();
 		Host.RunSeconds(6);
 		Keys(KeyCode.Z);
 		Host.RunSeconds(3);
@@ -86,6 +89,8 @@ public class ControlTests : SceneTest
 		Near(new Vector3(5, 5, 0), cam.position);
 		Keys(KeyCode.DownArrow);
 		Near(new Vector3(5, 0, 0), cam.position);
+		Keys(KeyCode.LeftArrow);
+		Near(Vector3.zero, cam.position);
 
 		Keys(KeyCode.F);
 		Assert.True(flash.enabled);
@@ -145,8 +150,6 @@ public class ControlTests : SceneTest
 	public void AFastSwipeInSpaceShootsAPlasmaRay()
 	{
 		Player player = LevelScene.Build(Sound.SoundEnvironment.LEVEL);
-		LevelScene.Add("Swipe", "Untagged", typeof(SwipeController));
-		Resources.Register("PlasmaRay", LevelScene.Add("PlasmaRay", "Untagged", typeof(Rigidbody)));
 		Host.RunSeconds(6);
 		Swipe(0.1f);
 		Assert.Equal(PStatus.JUMP, player.GetStatus());

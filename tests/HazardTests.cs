@@ -160,10 +160,10 @@ public class HazardTests : SceneTest
 	[InlineData(typeof(SpringSensor))]
 	public void SpringLaunchesAlongItsUp(System.Type type)
 	{
-		Begin(true);
+		Begin();
 		Vector3 n = N;
 		bool sensor = type == typeof(SpringSensor);
-		GameObject g = OnPlanet(29.3f, sensor, type);
+		GameObject g = OnPlanet(9.3f, sensor, type);
 		g.GetComponent<SphereCollider>().radius = 1; // wider than its size: below the player, yet touched
 		if (sensor) // not an OverPlanet: set upright in the editor
 			g.transform.rotation = Quaternion.FromToRotation(Vector3.up, n);

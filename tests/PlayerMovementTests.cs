@@ -8,7 +8,8 @@ public class PlayerMovementTests : SceneTest
 	public class Heard : MonoBehaviour
 	{
 		public int landed, inAtm;
-		void PlayerLandedInPlanet(float spin) { landed++; }
+		public float spin;
+		void PlayerLandedInPlanet(float spin) { landed++; this.spin = spin; }
 		void PlayerInAtm() { inAtm++; }
 	}
 
@@ -152,6 +153,20 @@ public class PlayerMovementTests : SceneTest
 		Host.RunSeconds(1);
 		Assert.Equal(PStatus.PLANET, p.GetStatus());
 		Assert.Equal(1, heard.landed);
+	}
+
+	[Fact]
+	public void LandingMovingRightOverAMassivePlanetRunsRight()
+	{
+		Player p = Launch(38, 14.5f, new Vector3(5, -20, 0));
+		GameObject.Find("Planet2").GetComponent<Planet>().isMasive = true;
+		Heard heard = On<Heard>("Planet2");
+		for (int i = 0; i < 30 && heard.landed == 0; i++)
+			Host.RunFrames(1);
+		Assert.True(heard.spin < 0);
+		Host.RunSeconds(0.4f);
+		Assert.Equal(PStatus.PLANET, p.GetStatus());
+		Assert.True(p.transform.Find("PlayerAnimation").localScale.x > 0);
 	}
 
 	// Job 5: atmosphere capture and escape

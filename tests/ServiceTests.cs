@@ -93,7 +93,9 @@ public class ServiceTests : SceneTest
 	public void EventsReachBothServicesAndProgressGoesOnce()
 	{
 		Application.systemLanguage = SystemLanguage.Spanish;
-		Application.loadedLevelName = "L2";
+		Host.RunSeconds(8); // the menu, then the level
+		Application.LoadLevel("L2");
+		Host.RunSeconds(2);
 		AnalyticsUtils.Screen("Menu");
 		AnalyticsUtils.Screen("Map");
 		AnalyticsUtils.LevelComplete("L1", 2, 30, 3, 1);
@@ -103,6 +105,7 @@ public class ServiceTests : SceneTest
 		var p = Answers.Events[1].Attributes;
 		Assert.Equal((2, 5, "NORMAL", "Spanish"), ((int)p["levelsCompleted"], (int)p["crowns"], p["difficulty"], p["lang"]));
 		Assert.Equal((1.0, true, 30), (Answers.Events[3].Score, Answers.Events[3].Success, Answers.Events[3].Attributes["time"]));
+		Assert.Equal(60, (float)Answers.Events[3].Attributes["fps"], 0);
 		Assert.Equal("4,5", Answers.Events[5].Attributes["Coord"]);
 		Assert.Equal(new[] { "screen", "screen", "level_complete", "level_fail", "AddStarted" }, Analytics.Events.Select(e => e.Name));
 		Assert.Equal(2, Analytics.Events[2].Data["collectors"]);

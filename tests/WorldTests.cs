@@ -98,9 +98,8 @@ public class WorldTests : SceneTest
 	public void TheExitGateEndsTheLevel()
 	{
 		Player player = LevelScene.Build(Sound.SoundEnvironment.LEVEL);
-		GameObject panel = new GameObject("Panel");
-		panel.transform.parent = new GameObject("LevelCompleteParent").transform;
-		panel.SetActive(false);
+		GameObject panel = GameObject.Find("LevelCompleteParent").transform.GetChild(0).gameObject;
+		GameObject pause = GameObject.Find("PauseButton");
 		GameObject gate = LevelScene.Add("Templo_salida", "Untagged", typeof(SphereCollider), typeof(TemploSalida));
 		gate.GetComponent<SphereCollider>().isTrigger = true;
 		gate.transform.localScale = Vector3.one * 3;
@@ -115,6 +114,7 @@ public class WorldTests : SceneTest
 		Assert.Equal(PStatus.BAILE, player.GetStatus());
 		Near(gate.transform.position + Vector3.down * 1.1f, player.transform.position);
 		Assert.True(panel.activeSelf);
+		Assert.False(pause.activeSelf);
 		Near(gate.transform.position + Vector3.up * 1.5f, GameObject.Find("CameraParent").transform.position);
 		Assert.Equal(3f, Utils.CameraScript.ZoomFactor);
 		Utils.SoundScript.Play(Sound.Clips.JUMP);

@@ -123,11 +123,6 @@ namespace UnityEngine
             invokes.Add(Tuple.Create(methodName, Time.time + time, repeatRate));
         }
 
-        public void CancelInvoke()
-        {
-            invokes.Clear();
-        }
-
         public void CancelInvoke(string methodName)
         {
             invokes.RemoveAll(i => i.Item1 == methodName);

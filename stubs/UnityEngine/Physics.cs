@@ -34,12 +34,12 @@ namespace UnityEngine
         }
     }
 
-    // Describes the other side of a contact.
+    // Describes the other side of a contact: its body's object where it has one, else the collider's.
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
+        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
+        public Transform transform => gameObject.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
@@ -150,8 +150,8 @@ namespace UnityEngine
                     if (trig || d >= r) continue;
                     bool ma = ra != null && !ra.isKinematic, mc = rc != null && !rc.isKinematic;
                     n = n.normalized * ((r - d) * (ma && mc ? 0.5f : 1));
-                    if (ma) Push(ra, n);
-                    if (mc) Push(rc, -n);
+                    if (ma) Push(ra, n, a.WorldRadius());
+                    if (mc) Push(rc, -n, c.WorldRadius());
                 }
             }
 
@@ -182,13 +182,15 @@ namespace UnityEngine
             return l;
         }
 
-        // Moves a body by p (away from the other) and drops its velocity into the other.
-        static void Push(Rigidbody b, Vector3 p)
+        // Moves a body by p (away from the other), drops its velocity into the other and gives it
+        // the spin of rolling on the other with its sphere's radius.
+        static void Push(Rigidbody b, Vector3 p, float radius)
         {
             b.transform.position += p;
             p = p.normalized;
             float v = Vector3.Dot(b.velocity, p);
             if (v < 0) b.velocity -= p * v;
+            b.angularVelocity = Vector3.Cross(p, b.velocity) / radius;
         }
 
         static bool Live(Collider c)

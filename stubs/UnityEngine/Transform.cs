@@ -14,26 +14,24 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
+        // As in Unity, setting it keeps the world position, rotation and scale as they were.
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value); }
+            set
+            {
+                Vector3 p = position, s = lossyScale;
+                Quaternion r = rotation;
+                if (parentT != null) parentT.children.Remove(this);
+                parentT = value;
+                if (value != null) value.children.Add(this);
+                position = p;
+                rotation = r;
+                localScale = value == null ? s : Divide(s, value.lossyScale);
+            }
         }
 
         public Transform root { get { return parentT == null ? this : parentT.root; } }
-
-        // As in Unity, the world position, rotation and scale stay as they were.
-        public void SetParent(Transform value)
-        {
-            Vector3 p = position, s = lossyScale;
-            Quaternion r = rotation;
-            if (parentT != null) parentT.children.Remove(this);
-            parentT = value;
-            if (value != null) value.children.Add(this);
-            position = p;
-            rotation = r;
-            localScale = value == null ? s : Divide(s, value.lossyScale);
-        }
 
         static Vector3 Divide(Vector3 a, Vector3 b)
         {
