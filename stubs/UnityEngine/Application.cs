@@ -23,7 +23,6 @@ namespace UnityEngine
         internal static void Load(string name)
         {
             loadedLevelName = name;
-            Time.levelLoadTime = Time.time;
             Action build;
             if (scenes.TryGetValue(name, out build)) build();
         }

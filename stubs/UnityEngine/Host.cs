@@ -12,8 +12,6 @@ namespace UnityEngine
         public static float time, deltaTime, fixedTime, timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
-        internal static float levelLoadTime;
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -193,7 +191,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             pendingLevel = null;
             Errors.Clear();
-            Time.time = Time.deltaTime = Time.fixedTime = Time.levelLoadTime = 0;
+            Time.time = Time.deltaTime = Time.fixedTime = 0;
             Time.timeScale = 1;
             Time.frameCount = 0;
             Input.SetTouches();
