@@ -71,6 +71,7 @@ public static class Extensions
 		try
 		{
 			spr =  target.GetComponent<SpriteRenderer>().sprite;
+			if (spr == null) throw new System.NullReferenceException();
 		}
 		catch 
 		{

@@ -78,7 +78,7 @@ public class Planet : MonoBehaviour {
       transform.position = new Vector3(-500, 0, 0);
     } else {
       gameObject.BroadcastMessage("Kill", SendMessageOptions.DontRequireReceiver);
-      gameObject.BroadcastMessage("Kill", SendMessageOptions.DontRequireReceiver);
+      gameObject.BroadcastMessage("Catacroquer", SendMessageOptions.DontRequireReceiver);
     }
   }
 }

@@ -78,5 +78,7 @@ public class Platform : OverPlanet {
 
   public void ResetPlatform() {
     Physics.IgnoreCollision(GetComponent<Collider>(), Utils.Player.GetComponent<Collider>(), true);
+    this.colliderActive = false;
+    hadCollided = false;
   }
 }

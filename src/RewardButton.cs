@@ -54,9 +54,11 @@ public class RewardButton : MonoBehaviour
     /// </summary>
     void Update()
     {
-        // Once counter hits zero this hides the popup again on every frame.
+        // Once counter hits zero this hides the popup and rearms for the next video.
         if (counter == 0) {
             VisualUtils.CreditsPopupHide();
+            counter = 60;
+            addSeen = false;
             return;
         }
         if (addSeen) {

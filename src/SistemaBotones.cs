@@ -82,9 +82,9 @@ public class SistemaBotones : MonoBehaviour {
 	
 	void MostrarCerrar () {
 		if (cerrarJuego != null) {
-			// Alpha drops to zero almost at once and then fades up over 0.5 s, so the close button
+			// Alpha drops to zero at once and then fades up over 0.5 s, so the close button
 			// fades in rather than popping.
-			cerrarJuego.GetComponent<Image>().CrossFadeAlpha(0.0f,0.01f,true);
+			cerrarJuego.GetComponent<Image>().CrossFadeAlpha(0.0f,0f,true);
 			cerrarJuego.GetComponent<Image>().color = Color.white;
 			cerrarJuego.GetComponent<Image>().CrossFadeAlpha(1.0f,0.5f,true);
 			cerrarJuego.GetComponent<Button>().interactable = true;

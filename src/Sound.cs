@@ -161,6 +161,12 @@ public class Sound : MonoBehaviour {
         Debug.Log("Paro sonido brusco");
         ambientAudio.Stop();
       }  
+      if (introAudio.isPlaying) {
+        introAudio.Stop();
+      }
+      if (introDragonAudio.isPlaying) {
+        introDragonAudio.Stop();
+      }
       this.ResetInitialValues();
       this.environment = newEnvironment;
 

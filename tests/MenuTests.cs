@@ -170,6 +170,10 @@ public class MenuTests : SceneTest
 		Assert.True(popup.activeSelf);
 		Host.RunFrames(1);
 		Assert.False(popup.activeSelf);
+		// Shown again when credits run out, it stays open.
+		popup.SetActive(true);
+		Host.RunFrames(2);
+		Assert.True(popup.activeSelf);
 	}
 
 	[Fact]

@@ -82,7 +82,8 @@ public class WorldTests : SceneTest
 		LevelScene.AddPlanet("Far", new Vector3(30, 0, 0), 10, false);
 		Planet next = LevelScene.AddPlanet("Next", new Vector3(20, 0, 0), 10, false);
 		gone.GetComponent<Renderer>().isVisible = held.GetComponent<Renderer>().isVisible = false;
-		LevelScene.Add("Player", Tag.PLAYER).transform.parent = held.transform;
+		Player player = LevelScene.AddPlayer(held.transform.position);
+		player.transform.parent = held.transform;
 		GameObject rock = LevelScene.Add("Rock", Tag.ASTEROID, typeof(Asteroid));
 		rock.transform.parent = held.transform;
 
@@ -92,6 +93,8 @@ public class WorldTests : SceneTest
 		Assert.Equal(-20, seen.transform.position.x);
 		Assert.Equal(-10, held.transform.position.x);
 		Assert.True(rock == null);
+		Assert.Null(player.transform.parent);
+		Assert.Equal(PStatus.SPACE, player.GetStatus());
 	}
 
 	[Fact]
