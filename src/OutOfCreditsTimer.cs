@@ -38,10 +38,10 @@ public class OutOfCreditsTimer : MonoBehaviour
         if (!loop)
             return;
         int timeLeft = GameData.GetTimeUntilCredits();
-        string lastedTime = Utils.FormatTime(timeLeft);
+        string timeLeftText = Utils.FormatTime(timeLeft);
         // Work is done only when the formatted time changes, so credits are read about once a
         // second, not every frame.
-        if (!timeCounterText.text.Equals(lastedTime))
+        if (!timeCounterText.text.Equals(timeLeftText))
         {
             int credits = GameData.GetCredits();
             // Credits are refilled only when the countdown has run out and the player has none
@@ -59,7 +59,7 @@ public class OutOfCreditsTimer : MonoBehaviour
                 loop = false;
                 return;
             }
-            timeCounterText.text = lastedTime;
+            timeCounterText.text = timeLeftText;
         }
     }
 

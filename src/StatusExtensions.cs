@@ -84,8 +84,8 @@ public static class StatusExtensions
     public static bool IsDead(this PStatus status)
     {
         // Any object named Casco(Clone) in the scene makes this return true, whatever the status.
-        bool hasShield = GameObject.Find("Casco(Clone)") != null;
-        return hasShield || ( status.Equals(PStatus.MUERTE));
+        bool cascoInScene = GameObject.Find("Casco(Clone)") != null;
+        return cascoInScene || ( status.Equals(PStatus.MUERTE));
     }
 
     /// <summary>

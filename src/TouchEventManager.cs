@@ -37,12 +37,12 @@ public class TouchEventManager : MonoBehaviour
 					Touch touchZero = Input.GetTouch(0);
 					Touch touchOne = Input.GetTouch(1);
 					
-					Vector2 t1 = touchZero.position - touchOne.position;
+					Vector2 separation = touchZero.position - touchOne.position;
 					// Finger separation in the previous frame, rebuilt by removing each touch's
 					// deltaPosition. Spreading the fingers makes deltaMagnitudeDiff positive.
-					Vector2 t2 = touchZero.position - touchZero.deltaPosition - (touchOne.position - touchOne.deltaPosition);
+					Vector2 previousSeparation = touchZero.position - touchZero.deltaPosition - (touchOne.position - touchOne.deltaPosition);
 					
-					float deltaMagnitudeDiff = t1.magnitude - t2.magnitude;
+					float deltaMagnitudeDiff = separation.magnitude - previousSeparation.magnitude;
 					
 					// If there's no change in magnitude (2 fingers moving in parallel) don't change zoom
 					if(Mathf.Abs(deltaMagnitudeDiff) > 1) 

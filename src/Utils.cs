@@ -283,8 +283,8 @@ public class Utils
 	/// </summary>
 	public static Vector3 PositionOverPlanet(Transform planet, Transform objectToPos, float distance, float vOffset)
 	{		
-		Vector3 Down = (objectToPos.position - planet.position).normalized;
-		Vector3 newPosition = planet.position + Down * (planet.GetWorldUnits() / 2.0f + objectToPos.GetWorldUnits() / 2.0f + distance + vOffset);
+		Vector3 up = (objectToPos.position - planet.position).normalized;
+		Vector3 newPosition = planet.position + up * (planet.GetWorldUnits() / 2.0f + objectToPos.GetWorldUnits() / 2.0f + distance + vOffset);
 
 		return newPosition;
 	}
@@ -316,10 +316,10 @@ public class Utils
 	/// </summary>
 	public static string FormatTime(float timecount)
 	{
-		float d = Mathf.Floor(timecount / 60);
-        float h = Mathf.Floor(timecount % 60);
+		float minutes = Mathf.Floor(timecount / 60);
+        float seconds = Mathf.Floor(timecount % 60);
 		
-		string text = string.Format("{0:00}:{1:00}", d, h);
+		string text = string.Format("{0:00}:{1:00}", minutes, seconds);
 		
 		return text;
 	}
