@@ -105,8 +105,7 @@ public static class Extensions
 	public static T GetParentScript<T>(this Transform target) where T : Component
 	{
 		// Throws if there is no parent; returns null if the parent lacks T.
-		T p = (T)( target.parent.gameObject.GetComponent(typeof(T)) ); // generics only for Components
-		return p;
+		return (T)( target.parent.gameObject.GetComponent(typeof(T)) ); // generics only for Components
 	}
 	
 	

@@ -43,10 +43,10 @@ public class Laser : MonoBehaviour
             // PreRay markers warn for 1.5 seconds before the beam turns on.
             yield return new WaitForSeconds(1.5f);
             ray.enabled = true;
-            float activeTime = onTime; float updateInterv = 0.02f;
+            float updateInterv = 0.02f;
             // Checks the beam every 0.02 seconds, so the default 3 second on-time gives about 150
             // checks.
-            for (float t = 0; t < activeTime; t +=updateInterv)
+            for (float t = 0; t < onTime; t +=updateInterv)
             {
                 yield return new WaitForSeconds(updateInterv);
 

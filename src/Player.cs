@@ -1016,8 +1016,7 @@ public class Player : MonoBehaviour, ITargetable
         switch (direction)
         {
             case Planet.Direction.FREE:
-                Vector3 velocity = GetComponent<Rigidbody>().velocity;
-                return velocity.normalized;
+                return GetComponent<Rigidbody>().velocity.normalized;
             case Planet.Direction.RIGHT:
                 return Right();
             case Planet.Direction.LEFT:

@@ -14,7 +14,7 @@ public class RotatingPlanet : MonoBehaviour {
   void Start() {
     if (isRotating && performanceFlag) {
       // The centre is read once at start, so moving the parent later does not move the orbit.
-      rotationCenter = transform.parent.transform.position;
+      rotationCenter = transform.parent.position;
     }
     performanceFlag = !performanceFlag;
   }

@@ -8,10 +8,6 @@ public class Spring : Platform {
         // already flying.
         if (collision.HasTag(Tag.PLAYER) && Utils.PlayerScript.GetStatus().IsInPlanet())
         {
-            if (Utils.PlayerScript.IsInitJump())
-            {
-            }
-
             Utils.SoundScript.Play(Sound.Clips.SPRING);
 
             Utils.PlayerScript.JumpFree(0.5f);

@@ -5,10 +5,6 @@ public class SpringBooster : OverPlanet
 
     public float boostImpulse;
 
-	public SpringBooster() 
-	{
-    }
-
     // Update is called once per frame
     void Update ()
 	{

@@ -7,10 +7,6 @@ public class SpringSensor : MonoBehaviour
     {
         if (other.HasTag(Tag.PLAYER))
         {
-            if (Utils.PlayerScript.IsInitJump())
-            {
-            }
-
             Utils.SoundScript.Play(Sound.Clips.SPRING);
 
             Utils.PlayerScript.JumpFree(0.5f);
