@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-11: hits and death, platforms, springs, laser, energy field, shield.
+// Hits and death, platforms, springs, laser, energy field, shield.
 public class HazardTests : SceneTest
 {
 	Player p;

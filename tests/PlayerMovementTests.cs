@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Jobs 2 to 5: jumps, gravity and speed, landing, atmospheres.
+// Jumps, gravity and speed, landing, atmospheres.
 public class PlayerMovementTests : SceneTest
 {
 	public class Heard : MonoBehaviour
@@ -44,7 +44,7 @@ public class PlayerMovementTests : SceneTest
 	static float Out(Player p) { return Vector3.Dot(Body(p).velocity, p.transform.position.normalized); }
 	static T On<T>(string name) where T : Component, new() { return GameObject.Find(name).AddComponent<T>(); }
 
-	// Job 2: tap to jump, hold, double jump or fly
+	// Tap to jump, hold, double jump or fly
 	[Fact]
 	public void TapJumpsThenFlies()
 	{
@@ -96,7 +96,7 @@ public class PlayerMovementTests : SceneTest
 		Assert.Equal(PStatus.DOUBLE_JUMP, p.GetStatus());
 	}
 
-	// Job 3: gravity and movement
+	// Gravity and movement
 	[Fact]
 	public void SpacePull()
 	{
@@ -136,7 +136,7 @@ public class PlayerMovementTests : SceneTest
 		Assert.Equal(40, Body(p).velocity.magnitude, 0);
 	}
 
-	// Job 4: landing, rolling, falling off
+	// Landing, rolling, falling off
 	[Fact]
 	public void FallOffAndLand()
 	{
@@ -169,7 +169,7 @@ public class PlayerMovementTests : SceneTest
 		Assert.True(p.transform.Find("PlayerAnimation").localScale.x > 0);
 	}
 
-	// Job 5: atmosphere capture and escape
+	// Atmosphere capture and escape
 	[Fact]
 	public void AtmosphereCaptureAndEscape()
 	{
